@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
-using UnityStandardAssets.Vehicles.Car;
 
 /// <summary>
 /// Drives the vehicle selection screen. The pool names, lock states, prices and dot children all

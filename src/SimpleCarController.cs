@@ -28,7 +28,7 @@ public class SimpleCarController : MonoBehaviour
     /// <summary>
     /// AxleInfo store all the WheelColliders of the cars and their motor and steering states
     /// </summary>
-    public List<AxleInfo> axleInfos;
+    public List<AxleInfo1> axleInfos;
     /// <summary>
     /// maxMotorTorque is max acceleratation of the car
     /// </summary>
@@ -491,7 +491,7 @@ public class SimpleCarController : MonoBehaviour
             tyreImageRectFinger.rotation = Quaternion.Euler(0, 0, -1 * finalSteering);
         }
 
-        foreach (AxleInfo axleInfo in axleInfos)
+        foreach (AxleInfo1 axleInfo in axleInfos)
         {
             if (axleInfo.motor)
             {
@@ -514,7 +514,7 @@ public class SimpleCarController : MonoBehaviour
         WheelHit hit1, hit2;
         // Slip is recorded only from braking axles. When a wheel is off the ground, the last
         // stored value is kept.
-        foreach (AxleInfo axleInfo in axleInfos)
+        foreach (AxleInfo1 axleInfo in axleInfos)
         {
             if (axleInfo.brake)
             {
@@ -694,7 +694,7 @@ public class SimpleCarController : MonoBehaviour
     //brake button listener, apply brake torque when press
     public void PressBrakeButton()
     {
-        foreach (AxleInfo axleInfo in axleInfos)
+        foreach (AxleInfo1 axleInfo in axleInfos)
         {
             if (axleInfo.brake)
             {
@@ -725,7 +725,7 @@ public class SimpleCarController : MonoBehaviour
         // Releasing the brake also drops any cruise lock, so braking always ends cruise.
         UnlockAcceleratePedal();
 
-        foreach (AxleInfo axleInfo in axleInfos)
+        foreach (AxleInfo1 axleInfo in axleInfos)
         {
             if (axleInfo.brake)
             {

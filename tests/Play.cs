@@ -1,0 +1,46 @@
+// Test helper: starts the game on the stand-in at a scene as the host example builds it.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+    public static void Scene(string scene)
+    {
+        Scenes.Start();
+        SceneManager.LoadScene(scene);
+    }
+
+    /// <summary>Seeds the save data as the loading screen does, then loads the scene.</summary>
+    public static void After(string scene, float coins = 0)
+    {
+        Scene(Scenes.Loading);
+        StandIn.Step();
+        PlayerPrefManager.AddCoin((int)coins);
+        SceneManager.LoadScene(scene);
+        StandIn.Step();
+    }
+
+    public static T Get<T>(string name) where T : Component
+    {
+        return StandIn.Find(name).GetComponent<T>();
+    }
+
+    public static bool Active(string name)
+    {
+        GameObject go = StandIn.Find(name);
+        return go != null && go.activeInHierarchy;
+    }
+
+    public static void Click(string name)
+    {
+        Get<Button>(name).Click();
+    }
+
+    public static string Text(string name)
+    {
+        return Get<Text>(name).text;
+    }
+}
