@@ -73,7 +73,7 @@ public static class Program
     }
 
     /// <summary>The object of that name, or the level button that starts that level.</summary>
-    static GameObject Target(string name)
+    public static GameObject Target(string name)
     {
         GameObject found = StandIn.Find(name);
         if (found != null) return found;

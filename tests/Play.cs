@@ -39,6 +39,13 @@ static class Play
         Get<Button>(name).Click();
     }
 
+    /// <summary>The vehicle body shown under a turntable or bus: its newest live clone.</summary>
+    public static string Shown(string holder)
+    {
+        Transform parent = StandIn.Find(holder).transform;
+        return parent.GetChild(parent.childCount - 1).name.Replace("(Clone)", "");
+    }
+
     public static string Text(string name)
     {
         return Get<Text>(name).text;
