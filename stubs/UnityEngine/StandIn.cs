@@ -237,8 +237,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                // As the engine does, a script's exception is logged and the frame goes on.
+                Debug.Log("[Exception] " + type.Name + "." + name + ": " + e.InnerException.Message);
+                return;
             }
             if (result is IEnumerator routine && target is MonoBehaviour owner)
             {
