@@ -1,4 +1,6 @@
 // Test helper: starts the game on the stand-in at a scene as the host example builds it.
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -44,6 +46,23 @@ static class Play
     {
         Transform parent = StandIn.Find(holder).transform;
         return parent.GetChild(parent.childCount - 1).name.Replace("(Clone)", "");
+    }
+
+    /// <summary>What the stand-ins print while the action runs.</summary>
+    public static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
     }
 
     public static string Text(string name)

@@ -121,14 +121,14 @@ namespace UnityEngine
                     if (sceneToLoad != null) return;
                 }
             }
-            while (fixedTime + Time.fixedDeltaTime <= Time.timeDouble + 1e-9)
+            while (fixedTime + Time.fixedDeltaTime <= Time.timeDouble + 1e-5)
             {
                 fixedTime += Time.fixedDeltaTime;
                 if (!CallAll(live, "FixedUpdate")) return;
             }
             foreach (Invocation invocation in new List<Invocation>(invocations))
             {
-                if (invocation.due <= Time.timeDouble + 1e-9 && invocations.Remove(invocation))
+                if (invocation.due <= Time.timeDouble + 1e-5 && invocations.Remove(invocation))
                 {
                     Call(invocation.target, invocation.method, null);
                     if (sceneToLoad != null) return;
@@ -154,7 +154,7 @@ namespace UnityEngine
             }
             foreach (Removal removal in new List<Removal>(removals))
             {
-                if (removal.due <= Time.timeDouble + 1e-9 && removals.Remove(removal))
+                if (removal.due <= Time.timeDouble + 1e-5 && removals.Remove(removal))
                 {
                     DestroyNow(removal.target);
                 }
@@ -407,9 +407,9 @@ namespace UnityEngine
             switch (routine.waiting)
             {
                 case WaitForSeconds _:
-                    return Time.timeDouble + 1e-9 >= routine.waitUntil;
+                    return Time.timeDouble + 1e-5 >= routine.waitUntil;
                 case WaitForSecondsRealtime _:
-                    return Time.realtimeDouble + 1e-9 >= routine.waitUntil;
+                    return Time.realtimeDouble + 1e-5 >= routine.waitUntil;
                 default:
                     return true;
             }
