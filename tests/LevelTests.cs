@@ -236,12 +236,16 @@ public class LevelTests
     public void ObstaclesRedLightsAndHeartsChangeLife()
     {
         Level(1);
-        Place("Wall", "ObstacleDeduct");
+        AudioSource crash = Place("Wall", "ObstacleDeduct", typeof(AudioSource)).GetComponent<AudioSource>();
         Program.Meet("Wall", "OnCollisionEnter");
-        Program.Meet("Wall", "OnCollisionEnter");
-        Assert.Equal(9, Gm.LifeValueSlider.value);
         Assert.True(Play.Active("spark_particle(Clone)"));
-        StandIn.Run(4.6f);
+        Assert.True(crash.isPlaying);
+        crash.Stop();
+        StandIn.Run(1f);
+        Program.Meet("Wall", "OnCollisionEnter");
+        Assert.False(crash.isPlaying);
+        Assert.Equal(9, Gm.LifeValueSlider.value);
+        StandIn.Run(3.6f);
         Program.Meet("Wall", "OnCollisionEnter");
         Assert.Equal(8, Gm.LifeValueSlider.value);
         StandIn.Run(4.6f);
@@ -479,6 +483,11 @@ public class LevelTests
     public void LapsCountCheckPointsInOrderAndAccomplishPastTheRequired()
     {
         Level(8);
+        Program.Meet("LapLine", "OnTriggerEnter");
+        PassCheckPoint(4);
+        StandIn.Step();
+        Assert.Equal("LAP 1/2", Play.Text("LapCounterText"));
+        Assert.False(Play.Get<CheckPointTrigger>("CheckPoint4").isTrigger);
         for (int i = 1; i <= 4; i++) PassCheckPoint(i);
         Program.Meet("LapLine", "OnTriggerEnter");
         StandIn.Step();

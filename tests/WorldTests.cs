@@ -304,6 +304,7 @@ public class WorldTests
         StandIn.Run(10f);
         Assert.Equal(100, ship.transform.position.z, 0);
         Assert.False(rig.GetComponent<AutoCam>().enabled);
+        Assert.True(rearCamera.activeSelf);
         trigger.SendMessage("OnTriggerExit", bus);
         Assert.False(indicator.activeSelf);
         StandIn.Run(5.1f);
