@@ -62,6 +62,20 @@ public class WorldTests
         return manager;
     }
 
+    /// <summary>The turn about z, from the object's right axis, 0 to 360.</summary>
+    static float Roll(GameObject go)
+    {
+        Vector3 right = go.transform.right;
+        return (Mathf.Atan2(right.y, right.x) * Mathf.Rad2Deg + 360f) % 360f;
+    }
+
+    /// <summary>The turn about y, from the object's forward axis, 0 to 360.</summary>
+    static float Yaw(GameObject go)
+    {
+        Vector3 forward = go.transform.forward;
+        return (Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg + 360f) % 360f;
+    }
+
     static WheelCollider AiWheel(GameObject car, string name)
     {
         foreach (Transform wheel in car.transform.GetChild(0))
@@ -215,18 +229,18 @@ public class WorldTests
         GameObject gate = null;
         World(() => gate = Make("ParkingGate", null, typeof(ParkingGateMoving)));
         StandIn.Run(1f);
-        float swinging = gate.transform.rotation.eulerAngles.z;
+        float swinging = Roll(gate);
         Collider car = Vehicle("AiCar", out GameObject vehicle);
         gate.SendMessage("OnTriggerEnter", car);
         StandIn.Run(1f);
-        Assert.Equal(swinging, gate.transform.rotation.eulerAngles.z, 3);
+        Assert.Equal(swinging, Roll(gate), 3);
         gate.SendMessage("OnTriggerExit", car);
         StandIn.Run(3f);
-        Assert.Equal(269.5f, gate.transform.rotation.eulerAngles.z, 1);
+        Assert.Equal(269.5f, Roll(gate), 1);
         StandIn.Run(4f);
-        Assert.Equal(269.5f, gate.transform.rotation.eulerAngles.z, 1);
+        Assert.Equal(269.5f, Roll(gate), 1);
         StandIn.Run(2f);
-        Assert.True(gate.transform.rotation.eulerAngles.z > 280);
+        Assert.True(Roll(gate) > 280);
     }
 
     [Fact]
@@ -258,13 +272,13 @@ public class WorldTests
         Assert.False(green.activeSelf);
         Assert.True(stopper.activeSelf);
         StandIn.Run(5f);
-        Assert.True(barrier.transform.rotation.eulerAngles.z > 80);
+        Assert.True(Roll(barrier) > 80);
         sensor.SendMessage("OnTriggerExit", train);
         Assert.True(green.activeSelf);
         Assert.False(red.activeSelf);
         Assert.False(stopper.activeSelf);
         StandIn.Run(5f);
-        float up = barrier.transform.rotation.eulerAngles.z;
+        float up = Roll(barrier);
         Assert.True(up < 10 || up > 350);
     }
 
@@ -346,11 +360,11 @@ public class WorldTests
         Collider bus = Vehicle("mainCar", out GameObject vehicle);
         exit.SendMessage("OnTriggerEnter", bus);
         StandIn.Run(3.7f);
-        Assert.Equal(269.5f, gate.transform.rotation.eulerAngles.z, 1);
+        Assert.Equal(269.5f, Roll(gate), 1);
         Assert.False(gate.GetComponent<ShipGateMoving>().isRotatingUp);
         exit.SendMessage("OnTriggerExit", bus);
         StandIn.Run(3.7f);
-        float closed = gate.transform.rotation.eulerAngles.z;
+        float closed = Roll(gate);
         Assert.True(closed < 1 || closed > 359);
 
         deck.SendMessage("OnTriggerEnter", bus);
@@ -388,9 +402,9 @@ public class WorldTests
         leader.transform.position = new Vector3(1, 2, 3);
         leader.transform.rotation = Quaternion.Euler(0, 45, 0);
         StandIn.Run(2f);
-        Assert.Equal(30, spinner.transform.rotation.eulerAngles.y, 0);
+        Assert.Equal(30, Yaw(spinner), 0);
         Assert.True(follower.transform.position == new Vector3(1, 2, 3));
-        Assert.Equal(45, follower.transform.rotation.eulerAngles.y, 1);
+        Assert.Equal(45, Yaw(follower), 1);
         StandIn.Step();
         Assert.False(sign.activeSelf);
     }

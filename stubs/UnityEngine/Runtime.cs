@@ -14,14 +14,11 @@ namespace UnityEngine
         internal static double realtimeDouble;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get { return (float)timeDouble; } }
-        public static float realtimeSinceStartup { get { return (float)realtimeDouble; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
 
         internal static void Advance(float frame)
         {
-            unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
             realtimeDouble += frame;
             timeDouble += deltaTime;
@@ -39,13 +36,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Space,
-        Return,
-        UpArrow,
-        DownArrow,
-        LeftArrow,
-        RightArrow
+        Escape
     }
 
     public static class Input
@@ -251,12 +242,10 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1f;
         public bool isPlaying;
-        /// <summary>Host side: the clips played one-shot, in order.</summary>
-        public List<AudioClip> oneShots = new List<AudioClip>();
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip shot) { oneShots.Add(shot); }
+        public void PlayOneShot(AudioClip shot) { }
     }
 
     public class Animator : Behaviour
