@@ -16,11 +16,11 @@ static class Play
     }
 
     /// <summary>Seeds the save data as the loading screen does, then loads the scene.</summary>
-    public static void After(string scene, float coins = 0)
+    public static void After(string scene, int coins = 0)
     {
         Scene(Scenes.Loading);
         StandIn.Step();
-        PlayerPrefManager.AddCoin((int)coins);
+        PlayerPrefManager.AddCoin(coins);
         SceneManager.LoadScene(scene);
         StandIn.Step();
     }
