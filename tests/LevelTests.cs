@@ -209,6 +209,9 @@ public class LevelTests
         StandIn.Step();
         Assert.True(Gm.isCarFlip);
         Assert.Equal(0, Gm.LifeValueSlider.value);
+        Gm.LifeValueSlider.value = 5;
+        StandIn.Step();
+        Assert.Equal(5, Gm.LifeValueSlider.value);
         StandIn.Run(3.1f);
         Assert.True(Play.Active("HeartAttackPanel"));
         Assert.Equal(0, Time.timeScale);
@@ -222,6 +225,10 @@ public class LevelTests
         StandIn.Run(3.1f);
         Assert.True(Bus.isCountCarFlip);
 
+        Level(1);
+        StandIn.Find("Bus").transform.rotation = Quaternion.Euler(0, 0, 180);
+        StandIn.Step();
+        Assert.True(Gm.isCarFlip);
         Level(1);
         StandIn.Find("Bus").transform.rotation = Quaternion.Euler(90, 0, 0);
         StandIn.Step();
