@@ -191,8 +191,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        /// <summary>Host side: the generator, which a run may seed.</summary>
-        public static System.Random generator = new System.Random();
+        static readonly System.Random generator = new System.Random();
 
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
