@@ -442,6 +442,7 @@ public class GameManagerLevel : MonoBehaviour
         {
             Time.timeScale = 1;
         }
+        AudioListener.volume = 1.0f;
         SceneManager.LoadScene("SelectLevelScene");
     }
 

@@ -558,9 +558,12 @@ public class LevelTests
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(1, AudioListener.volume);
         SceneManager.LoadScene("LEVEL 1");
-        Gm.PressSettingButton();
+        StandIn.Run(3f);
+        Input.PressKey(KeyCode.Escape);
+        StandIn.Step();
         Play.Click("SelectLevelButton");
         Assert.Equal("SelectLevelScene", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, AudioListener.volume);
     }
 }
