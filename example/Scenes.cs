@@ -391,6 +391,8 @@ public static class Scenes
         bus.speedSlider = Ui("SpeedSlider", canvas, typeof(Slider)).GetComponent<Slider>();
         bus.speedSliderFill = Ui("SpeedSliderFill", bus.speedSlider.transform, typeof(Image)).GetComponent<Image>();
         bus.SteelWheelObject = Ui("SteeringWheel", canvas, typeof(Image), typeof(Animator));
+        SteeringWheelSide("SteeringWheelLeft", bus, -1);
+        SteeringWheelSide("SteeringWheelRight", bus, 1);
         bus.accelerateButton = Ui("Pedal", canvas, typeof(Image), typeof(Button), typeof(AxisTouchButton)).GetComponent<Button>();
         bus.gearButton = Click("GearButton", canvas, bus.PressGearButton);
         bus.gearForwardImage = Asset<Sprite>("gearForward");
@@ -417,6 +419,13 @@ public static class Scenes
         brake.GetComponent<PointerRelay>().down = bus.PressBrakeButton;
         brake.GetComponent<PointerRelay>().up = bus.ReleaseBrakeButton;
         return bus;
+    }
+
+    static void SteeringWheelSide(string name, SimpleCarController bus, float turnDirection)
+    {
+        SteeringWheelButtonScript side = Ui(name, bus.SteelWheelObject.transform, typeof(Image), typeof(SteeringWheelButtonScript)).GetComponent<SteeringWheelButtonScript>();
+        side.carController = bus;
+        side.turnDirection = turnDirection;
     }
 
     static void BusStops(GameManagerLevel gm, int stops)

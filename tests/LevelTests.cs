@@ -131,9 +131,21 @@ public class LevelTests
         Assert.Equal(0, Wheel("RearLeftLast").steerAngle);
 
         Bus.steeringControlType = 0;
-        Bus.rotationRateFromSteeringWheel = 0.5f;
+        Animator wheel = Play.Get<Animator>("SteeringWheel");
+        Program.Command("press", "SteeringWheelRight");
         StandIn.Step();
-        Assert.Equal(15, Wheel("FrontLeft").steerAngle, 2);
+        Assert.Equal(30, Wheel("FrontLeft").steerAngle, 2);
+        Assert.True(wheel.GetBool("TurnRight"));
+        Program.Command("release", "SteeringWheelRight");
+        Program.Command("press", "SteeringWheelLeft");
+        StandIn.Step();
+        Assert.Equal(-30, Wheel("FrontLeft").steerAngle, 2);
+        Assert.False(wheel.GetBool("TurnRight"));
+        Assert.True(wheel.GetBool("TurnLeft"));
+        Program.Command("release", "SteeringWheelLeft");
+        StandIn.Step();
+        Assert.Equal(0, Wheel("FrontLeft").steerAngle, 2);
+        Assert.False(wheel.GetBool("TurnLeft"));
 
         Bus.steeringControlType = 2;
         Input.acceleration = new Vector3(1, 0, 0);
