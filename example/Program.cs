@@ -21,6 +21,7 @@ public static class Program
             Console.WriteLine("> " + line.Trim());
             try
             {
+                StandIn.StartScripts();
                 Command(words[0], words.Length > 1 ? words[1] : "");
             }
             catch (Exception e)
@@ -84,16 +85,32 @@ public static class Program
         throw new ArgumentException("no object named " + name);
     }
 
-    /// <summary>The bus meets the named trigger or collider; both sides hear of it, as in the engine.</summary>
+    /// <summary>The bus meets the named trigger or collider; both sides hear of it, as in the engine.
+    /// A collision's contact is the point of the other's box nearest the bus, its normal toward the bus.</summary>
     public static void Meet(string name, string message)
     {
         GameObject other = Target(name);
+        if (!other.activeInHierarchy)
+        {
+            Console.WriteLine(name + " is not there");
+            return;
+        }
         GameObject bus = StandIn.Find("Bus");
         Collider busCollider = bus.transform.GetChild(bus.transform.childCount - 1).GetChild(1).GetComponent<Collider>();
         if (message == "OnCollisionEnter")
         {
-            other.SendMessage(message, new Collision { gameObject = busCollider.gameObject });
-            bus.SendMessage(message, new Collision { gameObject = other });
+            Vector3 busPoint = busCollider.transform.position;
+            Vector3 point = other.transform.position;
+            BoxCollider box = other.GetComponent<BoxCollider>();
+            if (box != null)
+            {
+                Vector3 local = other.transform.InverseTransformPoint(busPoint) - box.center;
+                Vector3 half = box.size / 2;
+                point = other.transform.TransformPoint(box.center + new Vector3(Mathf.Clamp(local.x, -half.x, half.x), Mathf.Clamp(local.y, -half.y, half.y), Mathf.Clamp(local.z, -half.z, half.z)));
+            }
+            Vector3 normal = (busPoint - point).normalized;
+            other.SendMessage(message, new Collision { gameObject = busCollider.gameObject, contacts = new[] { new ContactPoint { point = point, normal = -normal } } });
+            bus.SendMessage(message, new Collision { gameObject = other, contacts = new[] { new ContactPoint { point = point, normal = normal } } });
         }
         else
         {

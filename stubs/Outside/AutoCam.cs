@@ -6,6 +6,5 @@ namespace UnityStandardAssets.Cameras
 {
     public class AutoCam : MonoBehaviour
     {
-        public Transform target;
     }
 }

@@ -8,7 +8,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 {
     public static class CrossPlatformInputManager
     {
-        static readonly Dictionary<string, float> virtualAxes = new Dictionary<string, float>();
+        internal static readonly Dictionary<string, float> virtualAxes = new Dictionary<string, float>();
 
         public static bool AxisExists(string name) { return virtualAxes.ContainsKey(name); }
 

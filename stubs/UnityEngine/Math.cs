@@ -194,7 +194,6 @@ namespace UnityEngine
         static readonly System.Random generator = new System.Random();
 
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 
     public struct Color

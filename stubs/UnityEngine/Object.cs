@@ -201,8 +201,10 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method on every script of this object, private ones included.</summary>
+        /// <summary>Calls the named method on the object's scripts; an inactive object hears nothing.</summary>
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeInHierarchy) return;
             foreach (Component component in components.ToArray())
             {
                 if (component is MonoBehaviour && !component.destroyed)

@@ -67,7 +67,7 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public ContactPoint[] contacts = new ContactPoint[] { new ContactPoint { normal = Vector3.up } };
+        public ContactPoint[] contacts;
     }
 
     public struct RaycastHit

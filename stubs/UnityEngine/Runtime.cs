@@ -35,7 +35,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -92,10 +91,7 @@ namespace UnityEngine
     public enum ScreenOrientation
     {
         Portrait,
-        PortraitUpsideDown,
-        LandscapeLeft,
-        LandscapeRight,
-        AutoRotation
+        LandscapeRight
     }
 
     public static class Screen
@@ -239,7 +235,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float pitch = 1f;
         public bool isPlaying;
 
@@ -302,7 +297,7 @@ namespace UnityEngine
     {
         /// <summary>Host side: every call made through the bridge, in order.</summary>
         public static readonly List<string> calls = new List<string>();
-        protected readonly string className;
+        protected string className;
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -310,11 +305,16 @@ namespace UnityEngine
             Record("new " + className, args);
         }
 
-        protected static void Record(string call, object[] args)
+        AndroidJavaObject()
+        {
+        }
+
+        protected static string Record(string call, object[] args)
         {
             string line = call + "(" + string.Join(", ", Array.ConvertAll(args, a => a?.ToString())) + ")";
             calls.Add(line);
             Console.WriteLine("[Android] " + line);
+            return line;
         }
 
         public void Call(string method, params object[] args)
@@ -324,14 +324,12 @@ namespace UnityEngine
 
         public T Call<T>(string method, params object[] args)
         {
-            Record(className + "." + method, args);
-            return Result<T>(className + "." + method);
+            return Result<T>(Record(className + "." + method, args));
         }
 
         public T CallStatic<T>(string method, params object[] args)
         {
-            Record(className + "." + method, args);
-            return Result<T>(className + "." + method);
+            return Result<T>(Record(className + "." + method, args));
         }
 
         public T GetStatic<T>(string field)
@@ -342,7 +340,8 @@ namespace UnityEngine
         static T Result<T>(string name)
         {
             if (typeof(T) == typeof(string)) return (T)(object)name;
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(name);
+            // An object that a call returns was not built by the script: it is not recorded.
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject { className = name };
             return default(T);
         }
 

@@ -64,7 +64,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Host side: forgets every object, timer and saved value, for a fresh run.</summary>
+        /// <summary>Host side: forgets every object, timer, saved value, virtual axis and ad listener, for a fresh run.</summary>
         public static void Reset()
         {
             scene.Clear();
@@ -83,6 +83,8 @@ namespace UnityEngine
             Application.quit = false;
             AudioListener.volume = 1f;
             AudioListener.pause = false;
+            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.virtualAxes.Clear();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
         }
 
         /// <summary>Host side: runs frames of the given real length for that many seconds.</summary>
@@ -109,18 +111,37 @@ namespace UnityEngine
             }
         }
 
-        static void RunFrame()
+        /// <summary>Host side: runs Start on the scripts that have not started, as a frame does
+        /// before any input reaches it.</summary>
+        public static void StartScripts()
         {
-            List<MonoBehaviour> live = LiveScripts();
+            inFrame = true;
+            StartAll(LiveScripts());
+            inFrame = false;
+            if (sceneToLoad != null)
+            {
+                LoadNow();
+            }
+        }
+
+        static bool StartAll(List<MonoBehaviour> live)
+        {
             foreach (MonoBehaviour script in live)
             {
                 if (!script.started && IsLive(script))
                 {
                     script.started = true;
                     Call(script, "Start", null);
-                    if (sceneToLoad != null) return;
+                    if (sceneToLoad != null) return false;
                 }
             }
+            return true;
+        }
+
+        static void RunFrame()
+        {
+            List<MonoBehaviour> live = LiveScripts();
+            if (!StartAll(live)) return;
             while (fixedTime + Time.fixedDeltaTime <= Time.timeDouble + 1e-5)
             {
                 fixedTime += Time.fixedDeltaTime;

@@ -65,16 +65,14 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Keeps its value within [minValue, maxValue], as the engine's slider does.</summary>
+    /// <summary>Keeps its value within [0, maxValue] (the default minValue), as the engine's slider does.</summary>
     public class Slider : Selectable
     {
-        float minimum;
         float maximum = 1f;
         float current;
 
-        public float minValue { get { return minimum; } set { minimum = value; this.value = current; } }
         public float maxValue { get { return maximum; } set { maximum = value; this.value = current; } }
-        public float value { get { return current; } set { current = Mathf.Clamp(value, minimum, maximum); } }
+        public float value { get { return current; } set { current = Mathf.Clamp(value, 0f, maximum); } }
     }
 }
 
