@@ -128,6 +128,8 @@ public static class Program
             if (go.name.EndsWith("Panel")) Console.WriteLine("  panel " + go.name);
             Text text = go.GetComponent<Text>();
             if (text != null && text.text != "") Console.WriteLine("  " + go.name + ": " + text.text.Replace("\n", " "));
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null) Console.WriteLine("  " + go.name + ": " + slider.value);
         }
     }
 }

@@ -198,6 +198,14 @@ public static class Scenes
         manager.exitPanel = Ui("ExitPanel", canvas);
         Click("ExitYesButton", manager.exitPanel.transform, manager.PressExitPanelYes);
         Click("ExitNoButton", manager.exitPanel.transform, manager.PressExitPanelNo);
+        ShareRateButtonScript share = Make("ShareRateButtons", null, typeof(ShareRateButtonScript)).GetComponent<ShareRateButtonScript>();
+        share.CanvasShareObj = Ui("CanvasShare", null);
+        share.CanvasShareObj.SetActive(false);
+        Click("ShareButton", canvas, share.ShareBtnPress);
+        Click("RateButton", canvas, share.RateUs);
+        Click("MoreGamesButton", canvas, share.PressMoreGame);
+        Click("PrivacyPolicyButton", canvas, share.PressPrivacyPolicy);
+        Click("FacebookButton", canvas, share.PressFacebook);
         manager.soundImageButton = Click("SoundButton", canvas, manager.PressSoundButton).gameObject;
         manager.soundOnImage = Asset<Sprite>("soundOn");
         manager.soundOffImage = Asset<Sprite>("soundOff");
@@ -343,6 +351,45 @@ public static class Scenes
         {
             RaceLaps(gm, bus, canvas);
         }
+        foreach (GameObject panel in new[] { gm.timeUpPanel, gm.explosionPanel, gm.carFallingPanel })
+        {
+            if (panel == null) continue;
+            string end = panel.name.Replace("Panel", "");
+            Click(end + "RetryButton", panel.transform, gm.ReloadActiveScene);
+            Click(end + "HomeButton", panel.transform, gm.PressHomeButton);
+            Click(end + "SelectLevelButton", panel.transform, gm.PressSelectLevelButton);
+        }
+        Roadside(gm);
+    }
+
+    /// <summary>One of each thing that the bus's scripts react to, behind the bus's start.</summary>
+    static void Roadside(GameManagerLevel gm)
+    {
+        Place("Wall", "ObstacleDeduct", -20, typeof(AudioSource));
+        GameObject lights = Make("TrafficLights", null, typeof(AudioSource));
+        Place("RedLight", "redLightDeduct", -10).transform.SetParent(lights.transform);
+        RotatingSelf heart = Place("Heart", "heart", 0, typeof(AudioSource), typeof(RotatingSelf)).GetComponent<RotatingSelf>();
+        heart.isHeartRotator = true;
+        heart.gameManangerLevel = gm;
+        RotatingSelf coin = Place("Coin", "coin", 10, typeof(AudioSource), typeof(RotatingSelf)).GetComponent<RotatingSelf>();
+        coin.isCoinRotator = true;
+        coin.coinNumAdd = 5;
+        coin.gameManangerLevel = gm;
+        DeadzoneResurrectPosStorer zone = Place("DeadZone", "deadZone", 20, typeof(DeadzoneResurrectPosStorer)).GetComponent<DeadzoneResurrectPosStorer>();
+        zone.resurrectPos = new Vector3(5, 1, 5);
+        zone.resurrectDir = new Vector3(1, 0, 0);
+        Place("Train", "train", 30, typeof(AudioSource));
+    }
+
+    /// <summary>A tagged object with a box collider, in a row 40 units behind the bus's start.</summary>
+    static GameObject Place(string name, string tag, float x, params Type[] components)
+    {
+        List<Type> types = new List<Type>(components);
+        types.Insert(0, typeof(BoxCollider));
+        GameObject placed = Make(name, null, types.ToArray());
+        placed.tag = tag;
+        placed.transform.position = new Vector3(x, 0, -40);
+        return placed;
     }
 
     /// <summary>The bus: wheels, camera rig, driver seat, interior light and shell, with its UI.</summary>

@@ -11,21 +11,6 @@ public class LevelTests
     static GameManagerLevel Gm { get { return Play.Get<GameManagerLevel>("GameManagerLevel"); } }
     static WheelCollider Wheel(string name) { return Play.Get<WheelCollider>(name); }
 
-    /// <summary>Puts a tagged object with a collider in the level, built as the scene would hold it.</summary>
-    static GameObject Place(string name, string tag, params Type[] components)
-    {
-        GameObject made = null;
-        StandIn.Build(() =>
-        {
-            Type[] types = new Type[components.Length + 1];
-            types[0] = typeof(BoxCollider);
-            components.CopyTo(types, 1);
-            made = Scenes.Make(name, null, types);
-            made.tag = tag;
-        });
-        return made;
-    }
-
     static void Level(int level)
     {
         Play.After("LEVEL " + level);
@@ -255,9 +240,11 @@ public class LevelTests
     public void ObstaclesRedLightsAndHeartsChangeLife()
     {
         Level(1);
-        AudioSource crash = Place("Wall", "ObstacleDeduct", typeof(AudioSource)).GetComponent<AudioSource>();
+        AudioSource crash = Play.Get<AudioSource>("Wall");
         Program.Meet("Wall", "OnCollisionEnter");
-        Assert.True(Play.Active("spark_particle(Clone)"));
+        Transform spark = StandIn.Find("spark_particle(Clone)").transform;
+        Assert.True(spark.position == new Vector3(-19.5f, 0, -39.5f));
+        Assert.True(spark.up == new Vector3(19.5f, 0, 39.5f).normalized);
         Assert.True(crash.isPlaying);
         crash.Stop();
         StandIn.Run(1f);
@@ -269,18 +256,14 @@ public class LevelTests
         Assert.Equal(8, Gm.LifeValueSlider.value);
         StandIn.Run(4.6f);
 
-        GameObject lights = Place("TrafficLights", "Untagged", typeof(AudioSource));
-        Place("RedLight", "redLightDeduct").transform.parent = lights.transform;
         Program.Meet("RedLight", "OnTriggerEnter");
         Assert.True(Play.Active("RedLightPanel"));
         Assert.Equal(7, Gm.LifeValueSlider.value);
-        Assert.True(lights.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Play.Get<AudioSource>("TrafficLights").isPlaying);
         StandIn.Run(2.1f);
         Assert.False(Play.Active("RedLightPanel"));
 
-        GameObject heart = Place("Heart", "heart", typeof(AudioSource), typeof(RotatingSelf));
-        heart.GetComponent<RotatingSelf>().isHeartRotator = true;
-        heart.GetComponent<RotatingSelf>().gameManangerLevel = Gm;
+        GameObject heart = StandIn.Find("Heart");
         Program.Meet("Heart", "OnTriggerEnter");
         Assert.Equal(10, Gm.LifeValueSlider.value);
         StandIn.Run(1.1f);
@@ -310,7 +293,6 @@ public class LevelTests
     public void DeathsOpenTheirPanelAndResurrectPutsTheBusBackByCause()
     {
         Level(1);
-        Place("Wall", "ObstacleDeduct");
         Gm.LifeValueSlider.value = 1;
         Program.Meet("Wall", "OnCollisionEnter");
         Assert.False(Play.Active("HeartAttackPanel"));
@@ -329,9 +311,6 @@ public class LevelTests
         Assert.Equal(10, Gm.LifeValueSlider.value);
 
         Level(1);
-        GameObject zone = Place("DeadZone", "deadZone", typeof(DeadzoneResurrectPosStorer));
-        zone.GetComponent<DeadzoneResurrectPosStorer>().resurrectPos = new Vector3(5, 1, 5);
-        zone.GetComponent<DeadzoneResurrectPosStorer>().resurrectDir = new Vector3(1, 0, 0);
         Program.Meet("DeadZone", "OnTriggerEnter");
         Assert.False(Bus.isCountCarFlip);
         StandIn.Run(3.1f);
@@ -344,7 +323,6 @@ public class LevelTests
         Assert.True(Play.Get<Rigidbody>("Bus").sleeping);
 
         Level(8);
-        GameObject train = Place("Train", "train", typeof(AudioSource));
         Program.Meet("Train", "OnCollisionEnter");
         Assert.False(Play.Active("BusShell"));
         Assert.False(Play.Get<TimerScript>("TimerWhole").startCount);
@@ -357,10 +335,7 @@ public class LevelTests
     public void CoinsAddAndDispenserKeepsSomeOfItsCoins()
     {
         Level(1);
-        GameObject coin = Place("Coin", "coin", typeof(AudioSource), typeof(RotatingSelf));
-        coin.GetComponent<RotatingSelf>().isCoinRotator = true;
-        coin.GetComponent<RotatingSelf>().coinNumAdd = 5;
-        coin.GetComponent<RotatingSelf>().gameManangerLevel = Gm;
+        GameObject coin = StandIn.Find("Coin");
         Program.Meet("Coin", "OnTriggerEnter");
         Assert.Equal(5, PlayerPrefManager.GetCoinNum());
         Assert.Equal("5", Play.Text("CoinNumText"));

@@ -488,23 +488,16 @@ public class WorldTests
     [Fact]
     public void SharePressCapturesAndSendsTheTextForTheLanguageOnceAtATime()
     {
-        ShareRateButtonScript share = null;
-        GameObject canvas = null;
-        World(() =>
-        {
-            canvas = Make("CanvasShare");
-            canvas.SetActive(false);
-            share = Make("Share", null, typeof(ShareRateButtonScript)).GetComponent<ShareRateButtonScript>();
-            share.CanvasShareObj = canvas;
-        });
+        Play.After("SelectCarScene");
+        GameObject canvas = StandIn.Find("CanvasShare");
         PlayerPrefManager.SetLanguage("Japanese");
         AndroidJavaObject.calls.Clear();
         string printed = Play.Printed(() =>
         {
-            share.ShareBtnPress();
+            Play.Click("ShareButton");
             Assert.True(canvas.activeSelf);
             StandIn.Step();
-            share.ShareBtnPress();
+            Play.Click("ShareButton");
             StandIn.Run(0.4f);
         });
         Assert.Contains("[ScreenCapture]", printed);
@@ -516,17 +509,17 @@ public class WorldTests
         Assert.False(canvas.activeSelf);
 
         PlayerPrefManager.SetLanguage("German");
-        share.ShareBtnPress();
+        Play.Click("ShareButton");
         StandIn.Run(1.5f);
         Assert.Contains(AndroidJavaObject.calls, c => c.Contains("EXTRA_TEXT, Share with you"));
         Assert.Equal(2, AndroidJavaObject.calls.FindAll(c => c.StartsWith("android.content.Intent.setAction")).Count);
 
         printed = Play.Printed(() =>
         {
-            share.RateUs();
-            share.PressMoreGame();
-            share.PressPrivacyPolicy();
-            share.PressFacebook();
+            Play.Click("RateButton");
+            Play.Click("MoreGamesButton");
+            Play.Click("PrivacyPolicyButton");
+            Play.Click("FacebookButton");
         });
         Assert.Contains("OpenURL market://details?id=", printed);
         Assert.Contains("OpenURL market://search?q=", printed);
