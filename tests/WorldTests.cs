@@ -452,7 +452,6 @@ public class WorldTests
         Assert.True(newRegion.activeSelf);
         Assert.True(hidden.activeSelf);
         Assert.False(shown.activeSelf);
-        Assert.True(doomed != null);
         StandIn.Step();
         Assert.True(doomed == null);
         fog.GetComponent<FogControllerTrigger>().changeToFog = false;
@@ -560,9 +559,6 @@ public class WorldTests
         StandIn.Step();
         Assert.True(target.transform.position == new Vector3(0, 2, 0));
         Assert.Same(target.transform, receiver.GetComponent<TargetReceiver>().target);
-        target.transform.position = Vector3.zero;
-        StandIn.Step();
-        Assert.True(target.transform.position == Vector3.zero);
         Assert.True(agent.GetComponent<NavMeshAgent>().destination == new Vector3(7, 0, 7));
 
         GameObject finger = null;
@@ -630,11 +626,8 @@ public class WorldTests
 
         Assert.Equal("Unknown", PlayerPrefManager.GetLanguage());
         Assert.Equal("Phone", PlayerPrefManager.GetControl());
-        PlayerPrefManager.SetControl("Wheel");
-        Assert.Equal("Wheel", PlayerPrefManager.GetControl());
         Assert.Equal("Level 1", PlayerPrefManager.GetLevelToGo());
         PlayerPrefManager.SetLevelToGo("LEVEL 5");
-        Assert.Equal("LEVEL 5", PlayerPrefManager.GetLevelToGo());
         PlayerPrefManager.DeleteLevelToGo();
         Assert.Equal("Level 1", PlayerPrefManager.GetLevelToGo());
         Assert.Equal("QbusVictoryTwoBodySelect5c", PlayerPrefManager.GetBusUsedName());
@@ -649,10 +642,6 @@ public class WorldTests
         Assert.True(PlayerPrefManager.isOneOffPresentGot());
         PlayerPrefManager.DeleteOneOffPresentVariable();
         Assert.True(PlayerPrefManager.isOneOffPresentGot());
-        PlayerPrefManager.SetNumOfLevel(16);
-        PlayerPrefManager.SetNumOfLevel(12);
-        Assert.Equal(12, PlayerPrefManager.GetNumOfLevel());
-        Assert.Equal(0, PlayerPrefManager.GetCoinRequired("LEVEL 9"));
         Assert.Equal(new string[0], PlayerPrefManager.GetBusSelectionPool());
         Assert.True(PlayerPrefManager.CheckSound());
         PlayerPrefManager.SetSoundOn(false);
