@@ -200,8 +200,8 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Calls the named method on every script of this object, private ones included.</summary>
-        /// <summary>Calls the named method on the object's scripts; an inactive object hears nothing.</summary>
+        /// <summary>Calls the named method on every script of this object, private ones included;
+        /// an inactive object hears nothing.</summary>
         public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
