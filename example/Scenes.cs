@@ -384,9 +384,8 @@ public static class Scenes
     /// <summary>A tagged object with a box collider, in a row 40 units behind the bus's start.</summary>
     static GameObject Place(string name, string tag, float x, params Type[] components)
     {
-        List<Type> types = new List<Type>(components);
-        types.Insert(0, typeof(BoxCollider));
-        GameObject placed = Make(name, null, types.ToArray());
+        GameObject placed = Make(name, null, components);
+        placed.AddComponent<BoxCollider>();
         placed.tag = tag;
         placed.transform.position = new Vector3(x, 0, -40);
         return placed;
