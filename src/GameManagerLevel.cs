@@ -304,9 +304,8 @@ public class GameManagerLevel : MonoBehaviour
     void Update()
     {
         // Escape toggles pause only when no death, victory or intro panel is up.
-        // levelIndicatorPanel is dereferenced here without a null check.
         if (Input.GetKeyDown(KeyCode.Escape) && heartAttackPanel.activeSelf == false
-            && missionAccomplishedPanel.activeSelf == false && levelIndicatorPanel.activeSelf == false)
+            && missionAccomplishedPanel.activeSelf == false && (levelIndicatorPanel == null || levelIndicatorPanel.activeSelf == false))
         {
             if (timeUpPanel != null)
             {

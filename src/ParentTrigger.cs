@@ -21,8 +21,12 @@ public class ParentTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Assumes the collider sits three levels below the vehicle root. Any collider without that
-        // depth throws an exception, and every collider is handled, not just tagged ones.
+        // Assumes the collider sits three levels below the vehicle root; only the colliders tagged
+        // as the player's or an AI car are handled.
+        if (other.gameObject.tag != "mainCar" && other.gameObject.tag != "AiCar")
+        {
+            return;
+        }
         other.transform.parent.parent.parent = ParentToBe.transform;
         if (shipGameObject != null)
         {
@@ -64,6 +68,9 @@ public class ParentTrigger : MonoBehaviour
     void OnTriggerExit(Collider other)
     {
         // Detaches the vehicle into the scene root, whatever parent it had before.
-        other.transform.parent.parent.parent = null;
+        if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar")
+        {
+            other.transform.parent.parent.parent = null;
+        }
     }
 }

@@ -9,6 +9,7 @@ public class ParkingGateMoving : MonoBehaviour
     private float rotatingAngleSum;
     private int directionFactor = -1;
     private bool isRotationAllowed = true;
+    private int carsInside;
     public float GateOpenTime = 5f;
     public float GateCloseTime = 10f;
 
@@ -20,7 +21,7 @@ public class ParkingGateMoving : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (isRotationAllowed)
+        if (isRotationAllowed && carsInside == 0)
         {
             // At the default 50 Hz, 180 steps make a 90 degree swing, which takes about 3.6
             // seconds.
@@ -49,14 +50,14 @@ public class ParkingGateMoving : MonoBehaviour
     }
 
     /// <summary>
-    /// A vehicle inside the trigger pauses the swing. Leaving resumes it at once, even during a
-    /// timed pause, and that pause's Invoke still fires later.
+    /// A vehicle inside the trigger pauses the swing until the last one leaves; a timed pause at
+    /// an end still runs its full time.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar")
         {
-            isRotationAllowed = false;
+            carsInside++;
         }
     }
 
@@ -64,7 +65,7 @@ public class ParkingGateMoving : MonoBehaviour
     {
         if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar")
         {
-            isRotationAllowed = true;
+            carsInside--;
         }
     }
 

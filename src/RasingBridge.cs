@@ -10,6 +10,7 @@ public class RasingBridge : MonoBehaviour
     int movingDirection = -1;
     public float movingSpeed = 0.05f;
     private bool isMovingAllowed = true;
+    private int carsInside;
     public float bridgeForCarTime = 10f;
     public float bridgeCloseTime = 10f;
     public float movingDistance = 8.0f;
@@ -23,7 +24,7 @@ public class RasingBridge : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isMovingAllowed)
+        if (isMovingAllowed && carsInside == 0)
         {
             // Moves movingSpeed units per frame. With the defaults, 0.05 units over 160 frames
             // covers the 8 units of travel.
@@ -56,7 +57,7 @@ public class RasingBridge : MonoBehaviour
         if (other.gameObject.tag == "mainCar")
         {
             // While the car is inside the trigger, the bridge stops moving.
-            isMovingAllowed = false;
+            carsInside++;
         }
     }
 
@@ -64,7 +65,7 @@ public class RasingBridge : MonoBehaviour
     {
         if (other.gameObject.tag == "mainCar")
         {
-            isMovingAllowed = true;
+            carsInside--;
         }
     }
 }

@@ -53,7 +53,7 @@ public class ShareRateButtonScript : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), sharingText);
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share with you this funny game");
@@ -108,7 +108,7 @@ public class ShareRateButtonScript : MonoBehaviour {
 			sharingText = "與您分享這個好玩巴士遊戲! \nhttps://play.google.com/store/apps/details?id=com.norlafen.racengonew&hl=zh-HK";
 			break;
 		case "Japanese":
-			sharingText = "あなたとこの面白いゲームを共有する! \nhttps://play.google.com/store/apps/details?id=com.norlafen.racengonew&hl=zh-ja";
+			sharingText = "あなたとこの面白いゲームを共有する! \nhttps://play.google.com/store/apps/details?id=com.norlafen.racengonew&hl=ja";
 			break;
 		default:
 			sharingText = "Share with you this funny game! \nhttps://play.google.com/store/apps/details?id=com.norlafen.racengonew";

@@ -92,6 +92,7 @@ public class ShipGateMoving : MonoBehaviour
 
 
 	bool isRotationAllowed = true;
+	int carsInside;
 	void AllowRotationOnTime()
 	{
 		isRotationAllowed = true;
@@ -100,6 +101,7 @@ public class ShipGateMoving : MonoBehaviour
 	{
 		if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar") 
 		{
+			carsInside++;
 			isRotationAllowed = false;
 		}
 	}
@@ -107,7 +109,8 @@ public class ShipGateMoving : MonoBehaviour
 	{
 		if(other.gameObject.tag =="mainCar" || other.gameObject.tag == "AiCar") 
 		{
-			isRotationAllowed = true;
+			carsInside--;
+			isRotationAllowed = carsInside == 0;
 		}
 	}
 

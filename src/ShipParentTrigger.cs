@@ -8,13 +8,19 @@ public class ShipParentTrigger : MonoBehaviour
 	{
 		// Assumes the collider sits three levels below the car root; the car is reparented so it
 		// rides along with the ship.
-		other.transform.parent.parent.parent = ParentToBe.transform;
+		if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar")
+		{
+			other.transform.parent.parent.parent = ParentToBe.transform;
+		}
 
 	}
 	private void OnTriggerExit(Collider other)
 	{
 		// Detaching sets the car root back to scene level.
-		other.transform.parent.parent.parent = null ;
+		if (other.gameObject.tag == "mainCar" || other.gameObject.tag == "AiCar")
+		{
+			other.transform.parent.parent.parent = null ;
+		}
 
 	}
 }

@@ -11,7 +11,7 @@ public class aiCarTrigger : MonoBehaviour {
     {
         foreach (GameObject transform in aiCarGameObjects)
         {
-            if(transform.gameObject != null)
+            if(transform != null)
             {
                 transform.gameObject.SetActive(true);
             }
@@ -23,7 +23,7 @@ public class aiCarTrigger : MonoBehaviour {
     {
         foreach (GameObject transform  in aiCarGameObjects)
         {
-            if (transform.gameObject != null)
+            if (transform != null)
             {
                 transform.gameObject.SetActive(false);
             }

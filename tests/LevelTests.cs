@@ -546,6 +546,7 @@ public class LevelTests
         Assert.Equal(1, AudioListener.volume);
         SceneManager.LoadScene("LEVEL 1");
         StandIn.Run(3f);
+        Gm.levelIndicatorPanel = null;
         Input.PressKey(KeyCode.Escape);
         StandIn.Step();
         Play.Click("SelectLevelButton");

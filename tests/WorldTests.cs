@@ -186,7 +186,7 @@ public class WorldTests
         StandIn.Build(() =>
         {
             group = Make("CarGroup", null, typeof(aiCarTrigger));
-            group.GetComponent<aiCarTrigger>().aiCarGameObjects = new[] { manager.QCarAis[2] };
+            group.GetComponent<aiCarTrigger>().aiCarGameObjects = new[] { null, manager.QCarAis[2] };
         });
         group.SetActive(false);
         Assert.False(manager.QCarAis[2].activeSelf);
@@ -239,7 +239,11 @@ public class WorldTests
         Assert.Equal(269.5f, Roll(gate), 1);
         StandIn.Run(4f);
         Assert.Equal(269.5f, Roll(gate), 1);
+        gate.SendMessage("OnTriggerEnter", car);
         StandIn.Run(2f);
+        Assert.Equal(269.5f, Roll(gate), 1);
+        gate.SendMessage("OnTriggerExit", car);
+        StandIn.Run(1f);
         Assert.True(Roll(gate) > 280);
     }
 
@@ -384,6 +388,8 @@ public class WorldTests
         Assert.Same(carrier.transform, vehicle.transform.parent);
         carrier.SendMessage("OnTriggerExit", bus);
         Assert.Null(vehicle.transform.parent);
+        Collider prop = Zone("Untagged");
+        Assert.DoesNotContain("[Exception]", Play.Printed(() => carrier.SendMessage("OnTriggerEnter", prop)));
     }
 
     [Fact]
