@@ -24,7 +24,7 @@ public class AiCarManager : MonoBehaviour {
     [SerializeField]
     bool isInstantiatingAicar;
 
-    public float maxMotorTorqueFact0rForTwoAxleBus = 1.7f;
+    public float maxMotorTorqueFactorForTwoAxleBus = 1.7f;
 
 
 
@@ -52,16 +52,16 @@ public class AiCarManager : MonoBehaviour {
         for (int i = 0; i < QCarAis.Length; i++)
         {
             // 车身名要随机出现
-            string sth = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
+            string carName = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
             // Keeps drawing until a name no other car holds turns up, so carLoadingPool needs at
             // least as many distinct names as QCarAis.
-            while (!CheckChosenCar(sth))
+            while (!CheckChosenCar(carName))
             {
-                sth = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
+                carName = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
             }
             foreach (GameObject go in carLoadingPool)
             {
-                if (go.name == sth)
+                if (go.name == carName)
                 {
                     GameObject child = Instantiate(go);//   可以实例化任意车
                     child.transform.position = QCarAis[i].transform.position;
@@ -70,7 +70,7 @@ public class AiCarManager : MonoBehaviour {
                     // Child 1 of each body goes onto the Player layer.
                     child.transform.GetChild(1).gameObject.layer = LayerMask.NameToLayer("Player");
 
-                    tempChosenCars[i] = sth;
+                    tempChosenCars[i] = carName;
                     break;
                 }
 
@@ -137,11 +137,11 @@ public class AiCarManager : MonoBehaviour {
         QCarAis[missingAiCarOrder].GetComponent<CarControllerAi>().wayPtSystem = wayPtSystemRevs[missingAiCarOrder];
 
         // 车身名要随机出现
-        string sth = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
+        string carName = carLoadingPool[Random.Range(0, carLoadingPool.Length)].name;
         foreach (GameObject go in carLoadingPool)
         {
 
-            if (go.name == sth)
+            if (go.name == carName)
             {
                 GameObject child = Instantiate(go);//   可以实例化任意车
                 child.transform.position = QCarAis[missingAiCarOrder].transform.position;

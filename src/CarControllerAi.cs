@@ -44,7 +44,7 @@ public class CarControllerAi : MonoBehaviour {
         // An inactive middle axle means a two-axle car, which takes the manager's torque factor.
         if (!(axleInfos[1].leftWheel.gameObject.activeSelf))
         {
-            maxMotorTorqueFactor = FindObjectOfType<AiCarManager>().maxMotorTorqueFact0rForTwoAxleBus;
+            maxMotorTorqueFactor = FindObjectOfType<AiCarManager>().maxMotorTorqueFactorForTwoAxleBus;
         }
         else
         {

@@ -16,29 +16,29 @@ public class CoinDispenser : MonoBehaviour
                 // Picks a count from 1 to coinPickNum inclusive, since the int upper bound is
                 // exclusive; e.g. coinPickNum 3 gives 1, 2 or 3.
                 coinPickNum = Random.Range(1, coinPickNum + 1);
-                GameObject[] permFive = new GameObject[transform.childCount];
-                int aux = 0;
+                GameObject[] coins = new GameObject[transform.childCount];
+                int index = 0;
                 foreach (Transform child in transform)
                 {
-                    permFive[aux] = child.gameObject;
-                    aux++;
+                    coins[index] = child.gameObject;
+                    index++;
                 }
 
                 //Fisher-Yates randomizer
-                for (int i = 0; i < permFive.Length; i++)
+                for (int i = 0; i < coins.Length; i++)
                 {
-                    GameObject temp = permFive[i];
+                    GameObject temp = coins[i];
                     // The range starts at i so each slot swaps only with itself or a later one,
                     // which keeps every order equally likely.
-                    int randomIndex = Random.Range(i, permFive.Length);
-                    permFive[i] = permFive[randomIndex];
-                    permFive[randomIndex] = temp;
+                    int randomIndex = Random.Range(i, coins.Length);
+                    coins[i] = coins[randomIndex];
+                    coins[randomIndex] = temp;
                 }
                 // Destroys from the end of the shuffled array, leaving the first coinPickNum
                 // children; e.g. 5 children and 2 picked destroys indices 4, 3 and 2.
-                for (int i = permFive.Length; i > coinPickNum; i--)
+                for (int i = coins.Length; i > coinPickNum; i--)
                 {
-                    Destroy(permFive[i - 1]);
+                    Destroy(coins[i - 1]);
                 }
             }
         }

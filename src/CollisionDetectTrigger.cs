@@ -232,11 +232,11 @@ public class CollisionDetectTrigger : MonoBehaviour
     }
 
 
-    IEnumerator DestroyCoin(GameObject heart)
+    IEnumerator DestroyCoin(GameObject coin)
     {
 
         yield return new WaitForSeconds(1.0f);
-        Destroy(heart);
+        Destroy(coin);
         isCoinTriggerOn = false;
 
     }

@@ -9,11 +9,11 @@ public class aiCarTrigger : MonoBehaviour {
     /// </summary>
     private void OnEnable()
     {
-        foreach (GameObject transform in aiCarGameObjects)
+        foreach (GameObject aiCar in aiCarGameObjects)
         {
-            if(transform != null)
+            if(aiCar != null)
             {
-                transform.gameObject.SetActive(true);
+                aiCar.SetActive(true);
             }
 
         }
@@ -21,11 +21,11 @@ public class aiCarTrigger : MonoBehaviour {
 
     private void OnDisable()
     {
-        foreach (GameObject transform  in aiCarGameObjects)
+        foreach (GameObject aiCar in aiCarGameObjects)
         {
-            if (transform != null)
+            if (aiCar != null)
             {
-                transform.gameObject.SetActive(false);
+                aiCar.SetActive(false);
             }
         }
     }
