@@ -26,7 +26,7 @@ public class BusStopDetectorWhole : MonoBehaviour {
 
     private void Start()
     {
-        mainCarScript = mainCar.gameObject.GetComponent<SimpleCarController>();
+        mainCarScript = mainCar.GetComponent<SimpleCarController>();
         busStopTriggerHeadScript = busStopTriggerHead.GetComponent<BusStopTriggerEnds>();
         busStopTriggerTailScript = busStopTriggerTail.GetComponent<BusStopTriggerEnds>();
 

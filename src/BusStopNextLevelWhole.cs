@@ -10,7 +10,7 @@ public class BusStopNextLevelWhole : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        mainCarScript = mainCar.gameObject.GetComponent<SimpleCarController>();
+        mainCarScript = mainCar.GetComponent<SimpleCarController>();
 
     }
 

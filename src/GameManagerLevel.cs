@@ -176,7 +176,7 @@ public class GameManagerLevel : MonoBehaviour
         {
             // The slider's value is not set here, so the starting life comes from the slider as
             // configured in the scene.
-            LifeValueSlider.GetComponent<Slider>().maxValue = maxLifeValue;
+            LifeValueSlider.maxValue = maxLifeValue;
             CheckLifeValueFillColor();
             CheckLifeValueHeartImage();
         }
@@ -884,15 +884,15 @@ public class GameManagerLevel : MonoBehaviour
         switch (PlayerPrefManager.GetLanguage())
         {
             case "ChineseTraditional":
-                targetText.GetComponent<Text>().fontSize = 80;
+                targetText.fontSize = 80;
                 targetText.text = levelTargetTextChinese;
                 break;
             case "Chinese":
-                targetText.GetComponent<Text>().fontSize = 80;
+                targetText.fontSize = 80;
                 targetText.text = levelTargetTextChinese;
                 break;
             case "ChineseSimplified":
-                targetText.GetComponent<Text>().fontSize = 80;
+                targetText.fontSize = 80;
                 targetText.text = levelTargetTextChinese;
                 break;
             default:

@@ -524,7 +524,7 @@ public class SelectCarManager : MonoBehaviour {
 	{
 		coinFlyingAnimator.SetBool ("GoAway", false);
 		//设置透明度0
-		coinFlyingImage.GetComponent<Image> ().color = new Color (1, 1, 1, 0);
+		coinFlyingImage.color = new Color (1, 1, 1, 0);
 		Invoke ("UpdateLockImageStepThree", 0.5f);
 	}
 
@@ -532,7 +532,7 @@ public class SelectCarManager : MonoBehaviour {
 	private void UpdateLockImageStepThree()
 	{
 		//设置回1
-		coinFlyingImage.GetComponent<Image>().color=new Color(1,1,1,1);
+		coinFlyingImage.color=new Color(1,1,1,1);
 		//把lock的粉红关掉
 		lockImage.gameObject.SetActive(false);
 		ChangeDotImageColor (currentSelectBusPlace);

@@ -128,7 +128,7 @@ public class SelectLevelManager : MonoBehaviour
                 levelButton.transform.SetParent(levelPanel.transform);
                 levelButton.transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
                 //Check level lock or unlock
-                levelButton.GetComponent<LevelButtonScript>().selectLevelManager = GetComponent<SelectLevelManager>();
+                levelButton.GetComponent<LevelButtonScript>().selectLevelManager = this;
                 levelButton.GetComponent<LevelButtonScript>().LevelName = "LEVEL " + (i + 1).ToString();
                 if (PlayerPrefManager.LevelIsUnlocked("LEVEL " + (i + 1).ToString()))
                 {
@@ -154,7 +154,7 @@ public class SelectLevelManager : MonoBehaviour
                     for(int n=0; n< PlayerPrefManager.GetBusStopNum("LEVEL "+(i+1).ToString()); n++)
                     {
                         GameObject busStopImage = (GameObject)Instantiate(Resources.Load("Prefabs/busStopImage"));
-                        busStopImage.transform.SetParent(levelButton.transform.GetChild(2).transform);
+                        busStopImage.transform.SetParent(levelButton.transform.GetChild(2));
 
                     }
                     // Colours the first "reach" stops cyan. Reach must not exceed the stop count,
@@ -170,7 +170,7 @@ public class SelectLevelManager : MonoBehaviour
                 else if(PlayerPrefManager.GetBusStopNum("LEVEL "+(i+1).ToString()) < 0)
                 {
                     GameObject keyImage = (GameObject)Instantiate(Resources.Load("Prefabs/keyImage"));
-                    keyImage.transform.SetParent(levelButton.transform.GetChild(2).transform);
+                    keyImage.transform.SetParent(levelButton.transform.GetChild(2));
                     // A reach of 0 leaves the key in its prefab colour. Any other value marks it
                     // yellow.
                     if (PlayerPrefManager.GetBusStopReach("LEVEL "+(i+1).ToString()) == 0)
@@ -186,7 +186,7 @@ public class SelectLevelManager : MonoBehaviour
                 else
                 {
                     GameObject flagImage = (GameObject)Instantiate(Resources.Load("Prefabs/flagImage"));
-                    flagImage.transform.SetParent(levelButton.transform.GetChild(2).transform);
+                    flagImage.transform.SetParent(levelButton.transform.GetChild(2));
                     // As with the key, a reach of 0 keeps the flag's prefab colour. Any other
                     // value turns it white.
                     if (PlayerPrefManager.GetBusStopReach("LEVEL "+(i+1).ToString()) == 0)

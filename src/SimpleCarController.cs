@@ -263,7 +263,7 @@ public class SimpleCarController : MonoBehaviour
         headLight.SetActive(false);
 
         choosenBusObject.transform.GetChild(3).gameObject.GetComponent<BrakeLights>().enabled = true;
-        choosenBusObject.transform.GetChild(3).gameObject.GetComponent<BrakeLights>().car = this.gameObject.GetComponent<SimpleCarController>();
+        choosenBusObject.transform.GetChild(3).gameObject.GetComponent<BrakeLights>().car = this;
         choosenBusObject.transform.GetChild(1).gameObject.layer = LayerMask.NameToLayer("Player");
         carBodyAnimator = choosenBusObject.transform.GetChild(0).GetComponent<Animator>();
     }
@@ -302,8 +302,8 @@ public class SimpleCarController : MonoBehaviour
         // GetWorldPose includes suspension travel and spin, so the visual follows the physics
         // wheel exactly.
         collider.GetWorldPose(out position, out rotation);
-        trans.transform.position = position;
-        trans.transform.rotation = rotation;
+        trans.position = position;
+        trans.rotation = rotation;
     }
 
     public void FixedUpdate()
@@ -430,20 +430,19 @@ public class SimpleCarController : MonoBehaviour
                         //change the way bus steering between joystick direction and tap direction
                         if (hit.transform.childCount > 0 && currentSpeed != 0 && hit.transform.GetChild(0).tag == "fingerTouchPlane") //"fingerTouchPlane" only box gameobject
                         {
-                            Ray CarRayCast = default(Ray);
                             // The reference direction is where the bus is moving, not where its
                             // nose points. When reversing, this points backwards.
-                            CarRayCast = new Ray(transform.position, carRigidbody.velocity.normalized);
+                            Ray CarRayCast = new Ray(transform.position, carRigidbody.velocity.normalized);
 
                             Vector3 heading = hit.point - transform.position;
                             heading = heading.normalized;
                             // Both vectors are unit length, so the dot product is the cosine of
                             // the angle between them, in the range -1..1.
                             var dot = Vector3.Dot(heading, CarRayCast.direction);
-                            // Acos returns radians in the range 0..π, and 57.29578 converts that
+                            // Acos returns radians in the range 0..π, and Rad2Deg converts that
                             // to degrees. For example, a dot of 0 gives 90 degrees. The result is
                             // always zero or positive, so the side has to come from whichWay.
-                            angleToCarDirection = Mathf.Acos(dot) * 57.29578f; //57.29578f can convert to angle degree
+                            angleToCarDirection = Mathf.Acos(dot) * Mathf.Rad2Deg;
 
                             var dirFromAtoB = hit.point - transform.position;
                             // The y part of the cross product tells which side of the travel
